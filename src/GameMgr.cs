@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class GameMgr : MonoBehaviour {
+	public static float PositionY;
+}
