@@ -117,7 +117,7 @@ public class Tests {
 
 	[Fact]
 	public void ProgressIsSavedAndLoadedAtStart () {
-		PlayerPrefs.path = Path.GetTempFileName();
+		PlayerPrefs.path = "test-prefs.txt";
 		File.Delete(PlayerPrefs.path);
 		var save = new GameObject().AddComponent<SaveData>();
 		save.gameObject.SendMessage("Start");
