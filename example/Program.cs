@@ -10,7 +10,7 @@ var piece = new GameObject { tag = "push" };
 piece.transform.position = new Vector3(0, 9, 0);
 piece.AddComponent<Rigidbody>();
 piece.AddComponent<Collider>();
-var look = piece.AddComponent<Renderer>().material;
+var material = piece.AddComponent<Renderer>().material;
 var move = piece.AddComponent<MouseMove>();
 move.m_SePush = new AudioClip { name = "push" };
 move.m_SeSuimen = new AudioClip { name = "water" };
@@ -31,7 +31,7 @@ void Send (string message) {
 }
 void Frame (string step) {
 	Send("Update");
-	Console.WriteLine($"{step}: state {move.m_state}, {piece.transform.position}, {look.color}, {piece.transform.rotation}");
+	Console.WriteLine($"{step}: state {move.m_state}, {piece.transform.position}, {material.color}, {piece.transform.rotation}");
 }
 
 Send("Start");
