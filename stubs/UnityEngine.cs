@@ -65,7 +65,7 @@ namespace UnityEngine {
 
 		// Calls the method, private or public, on each component that has it.
 		public void SendMessage (string methodName, object value = null) {
-			foreach (var c in components.ToArray()) {
+			foreach (var c in components) {
 				var m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				m?.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
 			}
