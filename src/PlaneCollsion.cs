@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PlaneCollsion : MonoBehaviour {
 
 	public static bool HitF = false;
+	HashSet<Collider> m_inside = new HashSet<Collider>();
 	void Start () {
 
 	}
@@ -17,13 +19,13 @@ public class PlaneCollsion : MonoBehaviour {
 	}
 
 	private void OnTriggerEnter(Collider col) {
-		// Only dropped pieces (state 2) count. Any such exit clears HitF even if another piece is
-		// still inside.
+		// Only dropped pieces (state 2) count. HitF stays set while any of them is still inside.
 		if (col.gameObject.tag == "push") {
 			int state = col.GetComponent <MouseMove> ().m_state;
 			if(state == 2){
 				//アタリ
 				Debug.Log("enter");
+				m_inside.Add(col);
 				HitF=true;
 			}
 		}
@@ -35,7 +37,8 @@ public class PlaneCollsion : MonoBehaviour {
 			if(state == 2){
 				//アタリ
 				Debug.Log("exit");
-				HitF=false;
+				m_inside.Remove(col);
+				HitF=m_inside.Count > 0;
 			}
 		}
 	}

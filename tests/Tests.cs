@@ -106,13 +106,15 @@ public class Tests {
 		GameMgr.PositionY = 1.5f;
 		plane.gameObject.SendMessage("Update");
 		Assert.Equal(new Vector3(0, 1.5f, 0), plane.transform.position);
-		var move = Piece();
-		bool Send (string message, int state) {
-			move.m_state = state;
-			plane.gameObject.SendMessage(message, move.GetComponent<Collider>());
+		var (move, other) = (Piece(), Piece());
+		bool Send (string message, int state, MouseMove piece) {
+			piece.m_state = state;
+			plane.gameObject.SendMessage(message, piece.GetComponent<Collider>());
 			return PlaneCollsion.HitF;
 		}
-		Assert.Equal((false, true, true, false), (Send("OnTriggerEnter", 1), Send("OnTriggerEnter", 2), Send("OnTriggerExit", 1), Send("OnTriggerExit", 2)));
+		Assert.Equal((false, true, true, true), (Send("OnTriggerEnter", 1, move), Send("OnTriggerEnter", 2, move), Send("OnTriggerEnter", 2, other), Send("OnTriggerExit", 1, move)));
+		// One of two dropped pieces leaving keeps HitF; the last one clears it.
+		Assert.Equal((true, false), (Send("OnTriggerExit", 2, move), Send("OnTriggerExit", 2, other)));
 	}
 
 	[Fact]
