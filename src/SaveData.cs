@@ -24,14 +24,12 @@ public class SaveData : MonoBehaviour {
 	}
 
 	public bool CheckSaveData (){
-		bool[] tmp = new bool[128];
-		tmp = Load.LoadBoolArray ("StageClear");
+		bool[] tmp = Load.LoadBoolArray ("StageClear");
 		if (tmp == null) {
 			return false;
 		}
 
-		// Only the "StageClear" array decides whether a save exists. The score read is not used.
-		int s = Load.LoadInt ("Score");
+		// Only the "StageClear" array decides whether a save exists.
 		return true;
 	}
 
@@ -53,8 +51,7 @@ public class SaveData : MonoBehaviour {
 	}
 
 	public bool GetClearStage(int no){
-		bool tmp = ClearData [no];
-		return tmp;
+		return ClearData [no];
 	}
 
 
