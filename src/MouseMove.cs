@@ -138,8 +138,7 @@ public class MouseMove : MonoBehaviour {
 				OnRotate ();
 			}
 			if (Input.GetKeyDown (KeyCode.DownArrow)) {
-				Quaternion rotT = Camera.main.transform.rotation;
-				TargetRotation = rotT;
+				TargetRotation = Camera.main.transform.rotation;
 				TargetRotation *= Quaternion.LookRotation (Vector3.down);
 			}
 			// Eases toward TargetRotation each frame. This only runs in states 0 and 1.
