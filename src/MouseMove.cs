@@ -17,10 +17,8 @@ public class MouseMove : MonoBehaviour {
 
 	public int m_state;
 	private int RotateIndex;
-	private float count;
 	bool atariF;
 	bool fallSeF;
-	Vector3 StartPos;
 
     /// <summary>
     /// Starts as a gravity-free kinematic trigger, so it hangs in place until something touches it.
@@ -33,7 +31,6 @@ public class MouseMove : MonoBehaviour {
 		m_state = 0;
 
 		atariF = false;
-		StartPos = transform.position;
     }
 
 	/// <summary>
